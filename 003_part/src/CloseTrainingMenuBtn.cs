@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CloseTrainingMenuBtn : MonoBehaviour 
+{
+	public void OnClick () 
+	{
+		Managers.Game.OnActivatePlayGame();
+	}
+}

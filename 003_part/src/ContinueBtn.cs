@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ContinueBtn : MonoBehaviour {
+
+	public Transform menuInterfaceReference;
+
+	public void OnClick()
+	{
+		if(menuInterfaceReference)
+		{
+			// Toggles the menu's active state; an unset reference makes the click do nothing.
+			menuInterfaceReference.gameObject.SetActiveRecursively(!menuInterfaceReference.gameObject.active);
+		}
+	}
+}

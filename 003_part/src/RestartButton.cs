@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Hands restarting to the game manager.
+/// </summary>
+public class RestartButton : MonoBehaviour {
+	
+	public void OnClick () {
+		Managers.Game.OnActivateRestartGame();
+	}
+}
