@@ -164,9 +164,9 @@ namespace Algorithms
         internal Point normal;
 
         /// <summary>
-        /// This constructor leaves offset at 0 and normal null.
+        /// The line with direction (x, y) and offset off, as Line(Point, Single) makes it.
         /// </summary>
-        public Line(Single x, Single y, Single off)
+        public Line(Single x, Single y, Single off) : this(new Point(x, y), off)
         {
         }
         /// <summary>
@@ -383,9 +383,24 @@ namespace Algorithms
     /// </summary>
     public class Rectangle : PlanarObject, Container
     {
+
+        internal Point a, b;
+
+        public Rectangle(Point cornerA, Point cornerB)
+        {
+            a = cornerA; b = cornerB;
+        }
+        public Rectangle(Single x1, Single y1, Single x2, Single y2)
+        {
+            a = new Point(x1, y1); b = new Point(x2, y2);
+        }
+        /// <summary>
+        /// Points exactly on an edge count as inside; the corners may be given in any order.
+        /// </summary>
         public Boolean containsPoint(Point point)
         {
-             return true;
+             return point[0] >= Math.Min(a[0], b[0]) && point[0] <= Math.Max(a[0], b[0])
+                 && point[1] >= Math.Min(a[1], b[1]) && point[1] <= Math.Max(a[1], b[1]);
         }
         public String type()
         {
