@@ -122,7 +122,7 @@ public class LightAgent : Agent
 
             //get features of agent's last lit plant
             Grid_Point agent_state = new Grid_Point(  ((float)(lastLitPlant.waterLevel.current/lastLitPlant.waterLevel.maximum))*(xmax-xmin),
-                                                        (float)(lastLitPlant.lightEnergy.current/lastLitPlant.lightEnergy.maximum)*(ymax-ymin),
+                                                        (float)(((LightPlant)lastLitPlant).lightEnergy.current/((LightPlant)lastLitPlant).lightEnergy.maximum)*(ymax-ymin),
                                                         -1);
 
             LightAgent.Actions execute_action = (LightAgent.Actions)trainingGrid.ClassifyPoint( agent_state.Coordinate);
@@ -201,7 +201,7 @@ public class LightAgent : Agent
         if (lastLitPlant != null)
         {
             currentValue.x = lastLitPlant.waterLevel.current / lastLitPlant.waterLevel.maximum;
-            currentValue.y = lastLitPlant.lightEnergy.current / lastLitPlant.lightEnergy.maximum;
+            currentValue.y = ((LightPlant)lastLitPlant).lightEnergy.current / ((LightPlant)lastLitPlant).lightEnergy.maximum;
             return true;
         }
         else
@@ -216,7 +216,7 @@ public class LightAgent : Agent
         {
             // Called every frame while selected, so the line is refreshed to follow both agent and
             // plant.
-            lastLitPlant.HighlightPlant();
+            ((LightPlant)lastLitPlant).HighlightPlant();
             lineRenderer.enabled = true;
             lineRenderer.SetPosition(0, transform.position);
             lineRenderer.SetPosition(1, lastLitPlant.transform.position);
@@ -231,7 +231,7 @@ public class LightAgent : Agent
     {
         if (lastLitPlant != null)
         {
-            lastLitPlant.UnhighlightPlant();
+            ((LightPlant)lastLitPlant).UnhighlightPlant();
             lineRenderer.enabled = false;
         }
     }

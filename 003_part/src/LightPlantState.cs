@@ -56,9 +56,9 @@ public class LightPlantState : State
             {
                 lightPlantSoundSource = Managers.Audio.Play((ParentAgent as LightAgent).lightingPlantSound, ParentAgent.transform.position, 1.0f, 1.0f, false);
             }
-            plant.IncreaseLightEnergy((ParentAgent as LightAgent).energyUsedForPlant);
+            ((LightPlant)plant).IncreaseLightEnergy((ParentAgent as LightAgent).energyUsedForPlant);
             // A fully lit plant is forgotten so the next grid decision picks another plant.
-            if (plant.lightEnergy.current == plant.lightEnergy.maximum)
+            if (((LightPlant)plant).lightEnergy.current == ((LightPlant)plant).lightEnergy.maximum)
                 (ParentAgent as LightAgent).lastLitPlant = null;
             hasLitPlant = true;
         }

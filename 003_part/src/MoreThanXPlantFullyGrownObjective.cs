@@ -23,7 +23,7 @@ public class MoreThanXPlantFullyGrownObjective : AObjective
 				// Float ratio of water to capacity: 9 of 10 gives 0.9 and counts at the 0.9
 				// default.
 				bool isFullyGrown = plant.waterLevel.current / plant.waterLevel.maximum >= fullyGrownEnergyLevelDefinition;
-				bool isAlive = plant.curPlantState == APlant.PLANT_STATE.ALIVE;
+				bool isAlive = plant.curPlantState == APlant.PlantState.HEALTHY;
 
 				if(isFullyGrown && isAlive)
 				{

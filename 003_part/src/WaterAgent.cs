@@ -280,7 +280,7 @@ public class WaterAgent : Agent
     {
         if (lastWateredPlant != null)
         {
-            lastWateredPlant.HighlightPlant();
+            ((LightPlant)lastWateredPlant).HighlightPlant();
             lineRenderer.enabled = true;
             lineRenderer.SetPosition(0, transform.position);
             lineRenderer.SetPosition(1, lastWateredPlant.transform.position);
@@ -295,7 +295,7 @@ public class WaterAgent : Agent
     {
         if (lastWateredPlant != null)
         {
-            lastWateredPlant.UnhighlightPlant();
+            ((LightPlant)lastWateredPlant).UnhighlightPlant();
             lineRenderer.enabled = false;
         }
     }

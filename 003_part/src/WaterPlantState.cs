@@ -65,9 +65,9 @@ public class WaterPlantState : State
 		else {
 			// Else if the agent has not watered and the plant is valid then water the plant with water
 			if (!hasWateredPlant) {
-				// Check we aren't going to water a plant with a state it is already in
-				if(((WaterAgent) ParentAgent).GetActionFromGridBasedOnPlant(plant) != APlant.PlantState.HEALTHY) {
-					// Proceeds only when the grid says HEALTHY for this plant; any other result
+				// Check the grid still says to water this plant
+				if(((WaterAgent) ParentAgent).GetActionFromGridBasedOnPlant(plant) != WaterAgent.Actions.WATER_PLANT) {
+					// Proceeds only when the grid says WATER_PLANT for this plant; any other result
 					// ends the state without watering.
 					ParentAgent.AgentStateStack.PopState();
 					return;
