@@ -6,19 +6,19 @@ using UnityEngine;
 public class CameraFade : MonoBehaviour, IDrawn
 {
     [NonSerialized] Color fadeColor;
-    [NonSerialized] float started = -1, seconds;
+    [NonSerialized] float startTime = -1, seconds;
 
     public void StartFade(Color color, float seconds)
     {
         fadeColor = color;
-        started = Time.time;
+        startTime = Time.time;
         this.seconds = seconds;
     }
 
     public string Describe()
     {
-        if (started < 0) return null;
-        float alpha = seconds <= 0 ? 1 : Math.Min(1, (Time.time - started) / seconds);
+        if (startTime < 0) return null;
+        float alpha = seconds <= 0 ? 1 : Math.Min(1, (Time.time - startTime) / seconds);
         return "fade " + fadeColor + " at " + alpha.ToString("F2");
     }
 }

@@ -16,7 +16,7 @@ namespace UnityEngine
         static Dictionary<string, float> axes = new Dictionary<string, float>();
         static GameObject over, pressed;
 
-        public static Vector3 mousePosition { get; private set; }
+        public static Vector3 mousePosition { get; private set; } = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 
         /// <summary>The left mouse button is the buttons LeftClick and Fire1; Jump is the space key.</summary>
         static string Key(string name)

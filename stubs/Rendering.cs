@@ -137,13 +137,13 @@ namespace UnityEngine
         public float volume = 1, pitch = 1;
         public bool loop;
         [NonSerialized] bool playing;
-        [NonSerialized] float started;
+        [NonSerialized] float startTime;
 
-        public void Play() { playing = true; started = Time.time; }
+        public void Play() { playing = true; startTime = Time.time; }
         public void Pause() { playing = false; }
         public bool isPlaying
         {
-            get { return playing && (loop || clip == null || Time.time - started < clip.length); }
+            get { return playing && (loop || clip == null || Time.time - startTime < clip.length); }
         }
     }
 }
