@@ -53,6 +53,7 @@ namespace UnityEngine
             Application.loadedLevelName = levels[index].Key;
             Time.levelLoadTime = Time.time;
             Input.ResetMouseTarget();
+            Random.Reseed();
             Debug.Log("Loaded level " + index + " " + levels[index].Key);
             Hold(levels[index].Value);
             foreach (Component c in SceneComponents(typeof(MonoBehaviour)).ToList()) Send(c, "OnLevelWasLoaded", index);

@@ -127,10 +127,11 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) { t = Math.Max(0, Math.Min(1, t)); return a + (b - a) * t; }
     }
 
-    /// <summary>One generator with a fixed seed, so runs repeat.</summary>
+    /// <summary>One generator with a fixed seed, sown again at each level load, so runs repeat.</summary>
     public static class Random
     {
         static System.Random generator = new System.Random(12345);
+        internal static void Reseed() { generator = new System.Random(12345); }
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
         public static float value { get { return (float)generator.NextDouble(); } }

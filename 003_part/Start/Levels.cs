@@ -208,7 +208,7 @@ public static class Levels
     static WaterPuddle MakePuddle(string name, float x, float z)
     {
         GameObject g = Make(name, null, x, 0, z);
-        Box(g, 6, 0.2f, 6);
+        Box(g, 4.2f, 0.2f, 4.2f);
         Sprite(Make("Sprite", g, x, 0, z), Anim("CREATE", 5, false), Anim("IDLE", 4, true));
         WaterPuddle puddle = g.AddComponent<WaterPuddle>();
         puddle.waterPuddleRadius = 3;
@@ -247,7 +247,7 @@ public static class Levels
         terrain.tag = "terrain";
         Box(terrain, 80, 1, 60);
         terrain.AddComponent<Renderer>();
-        GameObject rock = Make("Rock", null, 8, 0, -4);
+        GameObject rock = Make("Rock", null, 10, 0, -4);
         rock.tag = "obstacle";
         Box(rock, 4, 4, 4);
         Sprite(rock, Anim("IDLE", 1, true));
@@ -283,12 +283,12 @@ public static class Levels
 
         // The garden: one agent of each kind, three plants and a puddle.
         MakeWaterAgent("Water Agent", -12, 0, bubble);
-        MakePlanterAgent("Planter Agent", -14, -10, bubble, plantPrefab, puddlePrefab);
+        MakePlanterAgent("Planter Agent", -6, -9, bubble, plantPrefab, puddlePrefab);
         MakeLightAgent("Light Agent", 12, 10, bubble);
         MakePlant("Plant 1", 0, 6, 30, 50);
         MakePlant("Plant 2", 5, 6, 50, 50);
         MakePlant("Plant 3", 10, 6, 70, 50);
-        MakePuddle("Puddle", -16, 10);
+        MakePuddle("Puddle", -10, 6);
 
         // Objectives.
         GameObject objectives = Make("Objectives", null, 0, 0, 0);
