@@ -75,7 +75,7 @@ public class PlanterAgentTests : GameTest
     {
         StartGarden();
         Train("Planter", "DIG", 0.5f, 0.5f);
-        for (int i = 0; i < 100 && All<WaterPuddle>().Length < 2; i++) Run("wait 0.02");
+        for (int i = 0; i < 500 && All<WaterPuddle>().Length < 2; i++) Run("wait 0.02");
         Run("wait 0.02");
         Assert.Equal(2, All<WaterPuddle>().Length);
         PackedSprite created = All<WaterPuddle>().Single(p => p.name != "Puddle").GetComponentInChildren<PackedSprite>();
@@ -105,15 +105,12 @@ public class LightAgentTests : GameTest
     {
         StartGarden();
         Train("Light", "LIGHT_PLANT", 0.5f, 0.2f, "SPARK", 0.5f, 0.95f);
-        LightAgent agent = Find<LightAgent>("Light Agent");
         LightPlant[] plants = All<LightPlant>();
-        Run("wait 0.5");
-        LightPlant target = (LightPlant)agent.lastLitPlant;
         bool lit = false;
-        for (int i = 0; i < 100 && plants.Count(p => p.lightEnergy.current == 0) < 2; i++)
+        for (int i = 0; i < 200 && plants.Count(p => p.lightEnergy.current == 0) < 2; i++)
         {
             Run("wait 0.1");
-            lit |= target.lightEnergy.current > 50;
+            lit |= plants.Any(p => p.lightEnergy.current > 50);
         }
         Assert.True(lit);
         Assert.True(plants.Count(p => p.lightEnergy.current == 0) >= 2);

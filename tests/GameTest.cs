@@ -19,6 +19,7 @@ public abstract class GameTest
         if (!registered) Levels.Register();
         registered = true;
         Engine.Output = log;
+        Run("release mouse", "mouse 400 300");
     }
 
     protected void Run(params string[] commands)

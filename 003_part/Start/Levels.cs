@@ -475,13 +475,14 @@ public static class Levels
         DataPointAt("Data Point Down", 3, -3, Quaternion.Euler(90, 0, 0));
         DataPointAt("Data Point Left", 3, 3, Quaternion.Euler(0, -90, 0));
         DataPointAt("Data Point Right", -3, -3, Quaternion.Euler(0, 90, 0));
-        GameObject avatar = Make("Avatar", null, 0, 0, 0);
+        GameObject avatar = Make("Avatar", null, -2, -3.5f, 0);
         avatar.AddComponent<Rigidbody>();
         Box(avatar, 0.5f, 0.5f, 0.5f);
         Sprite(avatar, Anim("IDLE", 1, true));
         avatar.AddComponent<AvatarController>().speed = 2;
         Make("Drag Drop Controller", null, 0, 0, 0).AddComponent<DragDropController>();
         GameObject maker = Make("Data Point Maker", null, -5.5f, 5, 0);
+        maker.transform.rotation = Quaternion.Euler(-90, 0, 0);
         Box(maker, 1, 1, 1);
         Sprite(maker, Anim("IDLE", 1, true));
         maker.AddComponent<OnClick_Create>().cloneMe = Prefab(DataPointAt("Data Point", 0, 0, Quaternion.Euler(-90, 0, 0))).transform;
