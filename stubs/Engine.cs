@@ -132,10 +132,8 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool HasMessage(Component c, string name) { return FindMessage(c.GetType(), name, 0) != null; }
-
         /// <summary>Calls the message by name; an exception is logged and the frame goes on, as in the engine.</summary>
-        public static void Send(Component c, string name, params object[] args)
+        internal static void Send(Component c, string name, params object[] args)
         {
             MethodInfo m = FindMessage(c.GetType(), name, args.Length);
             if (m == null) return;

@@ -95,7 +95,9 @@ namespace UnityEngine
         /// <summary>A line for each active object that something draws.</summary>
         public static void Show()
         {
-            Engine.Output.WriteLine("screen at " + Time.timeSinceLevelLoad.ToString("F2", Number) + " s in level " + Application.loadedLevelName);
+            Camera main = Camera.main;
+            Engine.Output.WriteLine("screen at " + Time.timeSinceLevelLoad.ToString("F2", Number) + " s in level " + Application.loadedLevelName
+                + (main == null ? "" : ", main camera at " + main.transform.position + " size " + main.orthographicSize.ToString("F2", Number)));
             foreach (GameObject g in Engine.SceneObjects())
             {
                 string[] parts = g.components.OfType<IDrawn>().Select(d => d.Describe()).Where(d => d != null).ToArray();

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Space, LeftShift, F1, F2, F3, F4 }
+    public enum KeyCode { Escape, LeftShift, F1, F2, F3, F4 }
 
     public static class Input
     {

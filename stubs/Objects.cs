@@ -65,7 +65,6 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public bool active
         {
@@ -122,7 +121,7 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return owner.rigidbody; } }
         public Collider collider { get { return owner.collider; } }
         public Renderer renderer { get { return owner.renderer; } }
-        public Camera camera { get { return owner.camera; } }
+        public Camera camera { get { return owner.GetComponent<Camera>(); } }
         public string tag { get { return owner.tag; } }
 
         public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }

@@ -74,7 +74,6 @@ namespace UnityEngine
 
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
         public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, pixels.Length); }
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
         public void Apply() { }
 
@@ -116,8 +115,7 @@ namespace UnityEngine
     public class ParticleEmitter : Component
     {
         public float minEnergy, maxEnergy;
-        [NonSerialized] internal int emitted;
-        public void Emit() { emitted++; Debug.Log("Particles from " + name + " (energy " + minEnergy + ")"); }
+        public void Emit() { Debug.Log("Particles from " + name + " (energy " + minEnergy + ")"); }
     }
 
     public class ParticleAnimator : Component
