@@ -175,13 +175,14 @@ namespace UnityEngine
             get { return parentTransform; }
             set
             {
-                Vector3 world = position;
+                Vector3 world = position, worldScale = lossyScale;
                 Quaternion worldRotation = rotation;
                 if (parentTransform != null) parentTransform.children.Remove(this);
                 parentTransform = value;
                 if (value != null) value.children.Add(this);
                 rotation = worldRotation;
                 position = world;
+                localScale = value == null ? worldScale : Divide(worldScale, value.lossyScale);
             }
         }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
@@ -202,15 +203,17 @@ namespace UnityEngine
             set
             {
                 if (parentTransform == null) { localPosition = value; return; }
-                Vector3 local = Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position);
-                Vector3 s = parentTransform.lossyScale;
-                localPosition = new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
+                localPosition = Divide(Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position), parentTransform.lossyScale);
             }
         }
         public Quaternion rotation
         {
             get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+        }
+        static Vector3 Divide(Vector3 v, Vector3 s)
+        {
+            return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         internal Vector3 up { get { return rotation * Vector3.up; } }

@@ -321,6 +321,7 @@ public static class Levels
             visualiser.agentType = agentType;
             visualiser.textureSizeX = visualiser.textureSizeY = 64;
             GameObject origin = Make(agentName + " Grid Origin", visualiserObject, 1003, -4.5f, 0);
+            origin.transform.localScale = Vector3.one;
             GameObject marker = Make(agentName + " Agent Marker", origin, 1003, -4.5f, 0);
             Sprite(marker, Anim("IDLE", 1, true));
             visualiser.agentCurrentValuesIndicator = marker;
