@@ -164,7 +164,7 @@ namespace Algorithms
         internal Point normal;
 
         /// <summary>
-        /// The line with direction (x, y) and offset off, as Line(Point, Single) makes it.
+        /// The line that Line(Point, Single) makes from dir (x, y) and offset off.
         /// </summary>
         public Line(Single x, Single y, Single off) : this(new Point(x, y), off)
         {
