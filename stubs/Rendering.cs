@@ -115,7 +115,7 @@ namespace UnityEngine
     public class ParticleEmitter : Component
     {
         public float minEnergy, maxEnergy;
-        public void Emit() { Debug.Log("Particles from " + name + " (energy " + minEnergy + ")"); }
+        public void Emit() { Debug.Log("Particles from " + transform.root.name + " (energy " + minEnergy + ")"); }
     }
 
     public class ParticleAnimator : Component
