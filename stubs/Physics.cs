@@ -37,7 +37,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public struct RaycastHit
@@ -121,8 +120,8 @@ namespace UnityEngine
                 List<Collider> now = colliders.Where(c => c.gameObject != body.gameObject && !c.destroyed && Overlap(own.bounds, c.bounds)).ToList();
                 foreach (Collider c in now.Where(c => !body.touching.Contains(c)))
                 {
-                    Engine.SendToObject(body.gameObject, "OnCollisionEnter", new Collision { gameObject = c.gameObject, collider = c });
-                    Engine.SendToObject(c.gameObject, "OnCollisionEnter", new Collision { gameObject = body.gameObject, collider = own });
+                    Engine.SendToObject(body.gameObject, "OnCollisionEnter", new Collision { gameObject = c.gameObject });
+                    Engine.SendToObject(c.gameObject, "OnCollisionEnter", new Collision { gameObject = body.gameObject });
                 }
                 body.touching = now;
             }
