@@ -19,6 +19,10 @@ public class PlantTests : GameTest
         plant.IncreaseEnergy(10);
         Run("wait 1");
         Assert.Equal(new Color(0, 0.8f, 0.2f, 1).ToString(), Flower(plant).color.ToString());
+        plant.IncreaseEnergy(70);
+        Run("wait 1");
+        Assert.Equal(plant.waterLevel.maximum, plant.waterLevel.current);
+        Assert.Equal(Color.red.ToString(), Flower(plant).color.ToString());
         Run("wait 30");
         Assert.Equal(APlant.PlantState.WILTING, plant.curPlantState);
         Assert.Equal(Color.black.ToString(), Flower(plant).color.ToString());

@@ -114,11 +114,11 @@ public class LightPlant : APlant
 
 	public override void IncreaseEnergy(float amount)
 	{
-		// Water wraps past the maximum instead of capping: with maximum 100, 90 + 20 gives 10.
+		// Overshoot is clamped, as in APlant, so any surplus water is lost rather than stored.
 		waterLevel.current += amount;
 		if(waterLevel.current >= waterLevel.maximum)
 		{
-			waterLevel.current -= waterLevel.maximum;
+			waterLevel.current = waterLevel.maximum;
 		}
 		curPlantState = PlantState.HEALTHY;
 		timeSinceLastWatered = 0;
