@@ -62,6 +62,6 @@ public static class Ground
     /// <summary>The mouse command for a point of the ground, through Garden's main camera as it starts.</summary>
     public static string Mouse(float x, float z)
     {
-        return "mouse " + (x * 20 + 400) + " " + (z * 20 + 300);
+        return "mouse " + (x * 20 + 400) + " " + (z * 20 * Mathf.Sqrt(0.5f) + 300);
     }
 }

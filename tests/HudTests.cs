@@ -113,6 +113,13 @@ public class AchievementTests : GameTest
 
 public class CameraTests : GameTest
 {
+    /// <summary>The z of the ground at the middle of the screen; the terrain spans z from -30 to 30.</summary>
+    static float LookedAtZ()
+    {
+        Ray ray = Camera.main.ScreenPointToRay(new Vector3(400, 300, 0));
+        return ray.origin.z - ray.origin.y / ray.direction.y * ray.direction.z;
+    }
+
     [Fact]
     public void AxesEdgesAndTheWheelMoveTheCameraWithinItsBounds()
     {
@@ -120,10 +127,12 @@ public class CameraTests : GameTest
         Transform camera = Camera.main.transform;
         Run("axis Horizontal 1", "wait 2", "axis Horizontal 0");
         Assert.InRange(camera.position.x, 39f, 40f);
-        Run("axis Vertical 1", "wait 0.2", "axis Vertical 0");
-        Assert.Equal(0, camera.position.z);
-        Run("mouse 400 2", "wait 0.4", "mouse 400 300");
-        Assert.InRange(camera.position.z, -10.1f, -9.9f);
+        Run("axis Vertical 1", "wait 1", "axis Vertical 0");
+        Assert.InRange(LookedAtZ(), 29f, 30.01f);
+        Run("axis Vertical -1", "wait 2", "axis Vertical 0");
+        Assert.InRange(LookedAtZ(), -30.01f, -29f);
+        Run("mouse 400 598", "wait 0.4", "mouse 400 300");
+        Assert.InRange(camera.position.z, -50.1f, -48.9f);
         Run("axis Mouse ScrollWheel 1", "wait 1", "axis Mouse ScrollWheel 0");
         Assert.Equal(6, Camera.main.orthographicSize, 3);
         Run("click Zoom Out Button", "click Zoom Out Button");

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The levels, built in code in build order (scenes are not written). Art and sound are blank
 /// placeholders: sprites with named animations and frame counts, clips with a name and a length.
-/// The main camera looks down on the x-z ground; the HUD camera looks along +z at the HUD area
+/// The main camera looks down on the x-z ground at 45 degrees from behind; the HUD camera looks along +z at the HUD area
 /// around (1000, 0, 0), where one unit is 60 screen pixels.
 /// </summary>
 public static class Levels
@@ -241,7 +241,7 @@ public static class Levels
         audio.backgroundMusic = new[] { Clip("Garden Theme", 120), Clip("Garden Theme 2", 90) };
 
         // Cameras, ground and an obstacle.
-        MakeCamera("Main Camera", "MainCamera", 0, 30, 0, Quaternion.Euler(90, 0, 0), 15).gameObject.AddComponent<OrthographicCamera>();
+        MakeCamera("Main Camera", "MainCamera", 0, 30, -30, Quaternion.Euler(45, 0, 0), 15).gameObject.AddComponent<OrthographicCamera>();
         MakeCamera("HUD Camera", "Untagged", 1000, 0, -10, Quaternion.identity, 5);
         GameObject terrain = Make("Terrain", null, 0, -0.5f, 0);
         terrain.tag = "terrain";
