@@ -112,6 +112,27 @@ public class TrainingTests : GameTest
         Assert.Empty(grid.GetListOfGridPoints());
     }
 
+    static string[] Plane(string agent)
+    {
+        Transform panel = GameObject.Find("Training Panel Manager").transform.FindChild(agent + " Agent Training Panel");
+        Texture2D texture = (Texture2D)panel.FindChild(agent + " Agent Visualiser").renderer.material.mainTexture;
+        return texture.GetPixels().Select(p => p.ToString()).ToArray();
+    }
+
+    [Fact]
+    public void OnlyTheSelectedAgentsPanelIsInAndItsPlaneTakesTheIcon()
+    {
+        Run("load Garden", "wait 0.5");
+        Assert.Null(GameObject.Find("Water Agent Visualiser"));
+        Assert.Null(GameObject.Find("Planter Action DIG"));
+        Run("click Close Objectives Button", "click Play Pause Toggle", "wait 0.1");
+        Assert.NotNull(GameObject.Find("Water Agent Visualiser"));
+        Assert.Null(GameObject.Find("Planter Action DIG"));
+        Train("Planter", "DIG", 0.5f, 0.5f);
+        Assert.DoesNotContain(Color.white.ToString(), Plane("Planter"));
+        Assert.All(Plane("Water"), p => Assert.Equal(Color.white.ToString(), p));
+    }
+
     [Fact]
     public void TwoActionsSplitTheGrid()
     {

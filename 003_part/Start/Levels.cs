@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The levels, built in code in build order (scenes are not written). Art and sound are blank
 /// placeholders: sprites with named animations and frame counts, clips with a name and a length.
-/// The main camera looks down on the x-z ground at 45 degrees from behind; the HUD camera looks along +z at the HUD area
-/// around (1000, 0, 0), where one unit is 60 screen pixels.
+/// The main camera looks down on the x-z ground at 45 degrees from behind; the HUD camera looks
+/// along +z at the HUD area around (1000, 0, 0), where one unit is 60 screen pixels.
 /// </summary>
 public static class Levels
 {
@@ -333,7 +333,7 @@ public static class Levels
                 button.actionPointIconPrefab = actionPoint;
             }
             Button<CloseTrainingMenuBtn>(agentName + " Close Training Button", panel, 1006, -1);
-            panel.active = false;
+            panel.SetActiveRecursively(false);
             GameObject tab = Make(agentName + " Tab", null, 994 + type, -4.5f, 0);
             Button<OpenTrainingMenuBtn>("Open " + agentName + " Training Button", tab, 994 + type, -4.5f)
                 .GetComponent<OpenTrainingMenuBtn>().buttonIsMeantForWhichAgentType = agentType;
