@@ -125,10 +125,14 @@ public class UIPanelManager : MonoBehaviour
     }
 }
 
+/// <summary>A tab of a UIPanelManager: a click brings in its panel.</summary>
 public class UIPanelTab : MonoBehaviour, IDrawn
 {
+    public UIPanelManager panelManager;
+    public UIPanelBase panel;
     [NonSerialized] int state;
     public void SetState(int state) { this.state = state; }
+    internal void BringInPanel() { panelManager.BringInImmediate(panel); }
     public string Describe() { return "tab state " + state; }
 }
 

@@ -87,6 +87,8 @@ namespace UnityEngine
             if (g == null) return;
             UIStateToggleBtn toggle = g.GetComponent<UIStateToggleBtn>();
             if (toggle != null) toggle.ToggleState();
+            UIPanelTab tab = g.GetComponent<UIPanelTab>();
+            if (tab != null) tab.BringInPanel();
             foreach (Transform t in g.transform.Tree())
                 if (t == g.transform || t.gameObject.GetComponent<UIButton>() == null && t.gameObject.GetComponent<UIStateToggleBtn>() == null)
                     if (t.gameObject.isActive) Engine.SendToObject(t.gameObject, "OnClick");

@@ -114,6 +114,8 @@ public class LightAgentTests : GameTest
         }
         Assert.True(lit);
         Assert.True(plants.Count(p => p.lightEnergy.current == 0) >= 2);
+        // Generation 2: a plant sparked by another plant, not by the agent.
+        Assert.True(Managers.Achievement.GetAchievement("More than a Seedling").IsFullfilled());
     }
 }
 

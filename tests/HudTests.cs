@@ -168,6 +168,14 @@ public class MenuTests : GameTest
         log.GetStringBuilder().Clear();
         Run("show");
         Assert.Contains("Achievements Tab (994.00, 4.00, -1.00) screen (40.00, 540.00): tab state 0", log.ToString());
+        Run("click Guide Tab", "wait 0.1", "show");
+        Assert.Null(GameObject.Find("Achievements Page"));
+        Assert.NotNull(GameObject.Find("Guide Page"));
+        Assert.Contains("Achievements Tab (994.00, 4.00, -1.00) screen (40.00, 540.00): tab state 1", log.ToString());
+        log.GetStringBuilder().Clear();
+        Run("click Achievements Tab", "wait 0.1", "show");
+        Assert.Null(GameObject.Find("Guide Page"));
+        Assert.Contains("Achievements Tab (994.00, 4.00, -1.00) screen (40.00, 540.00): tab state 0", log.ToString());
         Run("click Next Page Button");
         Assert.Equal(new Vector3(1005, 4, -1), GameObject.Find("Bookmark").transform.position);
 

@@ -393,11 +393,16 @@ public static class Levels
             box.AddComponent<AchievementCheckBox>().achievementName = all[i].GetAchievementName();
         }
         GameObject guidePage = Make("Guide Page", book, 1000, 0, -1);
-        guidePage.AddComponent<UIPanelBase>();
+        UIPanelBase guidePanel = guidePage.AddComponent<UIPanelBase>();
         Text(guidePage, "Water plants, plant seeds, light and spark them.");
         guidePage.active = false;
         GameObject tabObject = Make("Achievements Tab", book, 994, 4, -1);
-        tabObject.AddComponent<UIPanelTab>();
+        UIPanelTab achievementsTab = tabObject.AddComponent<UIPanelTab>();
+        achievementsTab.panelManager = bookPanels;
+        achievementsTab.panel = achievementsPanel;
+        UIPanelTab guideTab = Make("Guide Tab", book, 994, 3, -1).AddComponent<UIPanelTab>();
+        guideTab.panelManager = bookPanels;
+        guideTab.panel = guidePanel;
         Make("Achievements Tab Fix", tabObject, 994, 4, -1).AddComponent<PanelTabBtn0Fix>().panel = achievementsPanel;
         GameObject bookmark = Make("Bookmark", book, 1003, 4, -1);
         Sprite(bookmark, Anim("IDLE", 1, true));
