@@ -53,7 +53,7 @@ public class PlantTests : GameTest
         T plant = g.AddComponent<T>();
         stages(plant, 10);
         energy(plant).current = 5;
-        energy(plant).maximum = 40;
+        energy(plant).maximum = 50;
         g.active = true;
         return plant;
     }
@@ -65,11 +65,11 @@ public class PlantTests : GameTest
         increase(10);
         Assert.Equal("healthy1", sprite.GetCurAnim().name);
         increase(30);
-        Assert.Equal("healthy3", sprite.GetCurAnim().name);
+        Assert.Equal("healthy4", sprite.GetCurAnim().name);
+        Engine.Wait(1.1f);
+        Assert.Equal("wilting4", sprite.GetCurAnim().name);
         Engine.Wait(1.1f);
         Assert.Equal("wilting3", sprite.GetCurAnim().name);
-        Engine.Wait(1.1f);
-        Assert.Equal("wilting2", sprite.GetCurAnim().name);
         Engine.Wait(3.3f);
         Assert.True(plant == null);
     }

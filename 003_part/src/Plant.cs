@@ -65,8 +65,9 @@ public class Plant : AGameEntity
 				}
 				else
 				{
+					// Above the last threshold, the top stage reaches up to the maximum.
 					DecreaseEnergy(
-						(plantStages[currentGrowthStage].growthAmountRequired - plantStages[currentGrowthStage - 1].growthAmountRequired));	
+						((currentGrowthStage < plantStages.Length ? plantStages[currentGrowthStage].growthAmountRequired : plantEnergyLevel.maximum) - plantStages[currentGrowthStage - 1].growthAmountRequired));	
 				}
 
 				// reset the timer

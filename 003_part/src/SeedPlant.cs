@@ -54,8 +54,9 @@ public class SeedPlant : APlant
 				}
 				else
 				{
+					// Above the last threshold, the top stage reaches up to the maximum.
 					DecreaseEnergy(
-						(plantStages[currentGrowthStage].growthAmountRequired - plantStages[currentGrowthStage - 1].growthAmountRequired));	
+						((currentGrowthStage < plantStages.Length ? plantStages[currentGrowthStage].growthAmountRequired : waterLevel.maximum) - plantStages[currentGrowthStage - 1].growthAmountRequired));	
 				}
 
 				// reset the timer
