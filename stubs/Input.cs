@@ -66,9 +66,7 @@ namespace UnityEngine
 
         // ---- what the project calls ----
         public static bool GetKey(KeyCode key) { return held.Contains(Key(key.ToString())); }
-        public static bool GetKey(string name) { return held.Contains(Key(name)); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(Key(key.ToString())); }
-        public static bool GetKeyDown(string name) { return down.Contains(Key(name)); }
         public static bool GetButton(string name) { return held.Contains(Key(name)); }
         public static bool GetButtonDown(string name) { return down.Contains(Key(name)); }
         public static bool GetButtonUp(string name) { return up.Contains(Key(name)); }

@@ -24,14 +24,14 @@ public class DragDrop : MonoBehaviour
     /// </summary>
     void maybeStartDrag()
     {
-        if(Input.GetKeyDown( clickInputAxis ))
+        if(Input.GetButtonDown( clickInputAxis ))
         {
         }
     }
     
     void updateDragging()
     {
-        if(!Input.GetKey(clickInputAxis))
+        if(!Input.GetButton(clickInputAxis))
         {
             draggingObject = null;
             return;
