@@ -53,9 +53,11 @@ public class GameManager : MonoBehaviour {
 		Managers.Audio.ResumeBackgroundMusic();
 		
 		// Fades the overlay out over 0.3 s and destroys it after the same 0.3 s so it disappears
-		// when the fade ends.
-		iTween.FadeTo(pauseGameGameObject, 0.0f, 0.3f);
-		Destroy(pauseGameGameObject.gameObject, 0.3f);
+		// when the fade ends; after a win or a loss there is no overlay.
+		if(pauseGameGameObject) {
+			iTween.FadeTo(pauseGameGameObject, 0.0f, 0.3f);
+			Destroy(pauseGameGameObject.gameObject, 0.3f);
+		}
 	}
 	
 	public void OnActivateRestartGame() {
