@@ -31,6 +31,7 @@ public class PopulationTests : GameTest
             Ground.Mouse(-8, -6), "wait 0.1", "press mouse", "wait 0.1", "release mouse", "wait 0.1", "release LeftShift",
             Ground.Mouse(-12, -6), "wait 0.1", "press mouse", "wait 0.1", "release mouse", "wait 0.1");
         Assert.Equal(3, All<LightAgent>().Length);
+        Assert.All(All<LightAgent>(), a => Assert.Equal(new[] { "LIGHT PLANT", "SPARK", "SWITCH PLANT" }, a.GetAvailableActions()));
         Run(Ground.Mouse(-4, -6), "wait 0.1", "press mouse", "wait 0.1", "release mouse", "wait 0.1");
         Assert.NotNull(GameObject.Find("Destroy Agent Button"));
         Run("click Destroy Agent Button", "wait 0.1");

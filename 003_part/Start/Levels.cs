@@ -178,6 +178,10 @@ public static class Levels
         light.MovementSpeed = 5;
         light.thoughtBubblePrefab = bubble;
         light.energyUsedForPlant = 25;
+        light.actionsAvailable = new[] {
+            new LightAgent.ActionAvailability { action = LightAgent.Actions.LIGHT_PLANT, isAvailable = true },
+            new LightAgent.ActionAvailability { action = LightAgent.Actions.SPARK, isAvailable = true },
+            new LightAgent.ActionAvailability { action = LightAgent.Actions.SWITCH_PLANT, isAvailable = true } };
         light.lightingPlantSound = Clip("Lighting", 0.5f);
         light.agentSparkSound = Clip("Spark", 0.5f);
         return light;

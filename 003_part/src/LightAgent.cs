@@ -20,6 +20,7 @@ public class LightAgent : Agent
         SWITCH_PLANT
     }
 
+    [Serializable]
     public class ActionAvailability
     {
         public Actions action;
