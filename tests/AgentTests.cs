@@ -127,14 +127,22 @@ public class MoveTests : GameTest
         StartGarden();
         WaterAgent agent = Find<WaterAgent>("Water Agent");
         Bounds puddle = Find<WaterPuddle>("Puddle").collider.bounds;
-        Run("mouse Water Agent", "press mouse", "wait 0.1", Ground.Mouse(-8, 12), "wait 0.1", "release mouse");
-        for (int i = 0; i < 60; i++)
+        void WalksAroundThePuddleTo(Vector3 target)
         {
-            Run("wait 0.1");
-            Vector3 p = agent.transform.position;
-            Assert.False(p.x > puddle.min.x && p.x < puddle.max.x && p.z > puddle.min.z && p.z < puddle.max.z);
+            for (int i = 0; i < 60; i++)
+            {
+                Run("wait 0.1");
+                Vector3 p = agent.transform.position;
+                Assert.False(p.x > puddle.min.x && p.x < puddle.max.x && p.z > puddle.min.z && p.z < puddle.max.z);
+            }
+            Assert.True(Vector3.Distance(agent.transform.position, target) < 0.5f);
         }
-        Assert.True(Vector3.Distance(agent.transform.position, new Vector3(-8, 0, 12)) < 0.5f);
+        Run("mouse Water Agent", "press mouse", "wait 0.1", Ground.Mouse(-10, 10.5f), "wait 0.1", "release mouse");
+        WalksAroundThePuddleTo(new Vector3(-10, 0, 10.5f));
+        // Straight along x through the puddle.
+        agent.transform.position = new Vector3(-16, 0, 6);
+        agent.MoveTowards(new Vector3(-4, 0, 6));
+        WalksAroundThePuddleTo(new Vector3(-4, 0, 6));
     }
 
     [Fact]

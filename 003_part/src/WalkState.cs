@@ -15,8 +15,7 @@ public class WalkState : State
 	private float distanceToTravel; // Distance the agent should travel between the start position and target position
 	private AudioSource movementSoundSource; // The audio source that the movement sound comes from
 	/// <summary>
-	/// Never reset, so it keeps growing across reactivations and each later leg gets less time
-	/// budget.
+	/// Reset at each activation, so every leg gets its own time budget.
 	/// </summary>
 	private float timeInMoveState = 0f; // The length of time the agent has been in the move state
 
@@ -57,6 +56,7 @@ public class WalkState : State
 		if (this.targetPositions != null && this.targetPositions.Count > 0) {
 			// Store the agent's start position
 			startPosition = ParentAgent.transform.position;
+			timeInMoveState = 0f;
 
 			// Calculate the a way around an obsticle if in the way
 			AvoidObstacle();
@@ -226,8 +226,7 @@ public class WalkState : State
 				
 				// Find out the slopes of the lines to the tangent from the circle's circumference
 				float slope1 = (b.z - a.z) / (b.x - a.x);
-				// With a purely vertical or horizontal path the slopes become infinite or zero and
-				// the detour points can be NaN.
+				// A path along x gives an infinite perpendicular slope; that case is handled below.
 				float slope2 = -1 / slope1;
 				
 				// Create the perpendicular line through the water puddle's centre
@@ -262,6 +261,12 @@ public class WalkState : State
 				float yC1 = (slope2 * xC1) + yO2;
 				float xC2 = ((-1 * b1) - RESULTIN) / (2 * a1);
 				float yC2 = (slope2 * xC2) + yO2;
+				// A path along x has a perpendicular along z, so the two sides lie straight across the circle
+				if (float.IsInfinity(slope2)) {
+					xC1 = xC2 = wPuddlePos.x;
+					yC1 = wPuddlePos.z + circleRadius;
+					yC2 = wPuddlePos.z - circleRadius;
+				}
 				
 				// Measure the distance from the intersection points to the agent
 				// The shortest distance from the agent is where the intersection takes place
