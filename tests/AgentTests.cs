@@ -35,6 +35,12 @@ public class WaterAgentTests : GameTest
         Assert.True(ranDry);
         Assert.Equal(agent.waterLevel.maximum, agent.waterLevel.current);
         Assert.True(Vector3.Distance(agent.transform.position, Find<WaterPuddle>("Puddle").transform.position) < 4.5f);
+        // Standing exactly at the refill radius.
+        agent.transform.position = new Vector3(-5.5f, 0, 6);
+        agent.waterLevel.current = 0;
+        agent.RefillFromNearestSource();
+        Run("wait 0.1");
+        Assert.Equal(agent.waterLevel.maximum, agent.waterLevel.current);
     }
 
     [Fact]

@@ -67,7 +67,7 @@ public class RefillWaterState : State
 			ParentAgent.agentStateStack.PopState ();
 		} else {
 			// Else if the agent has not refilled and the puddle is near then refill it with water
-			if (!hasRefilled && waterPuddle != null && Vector3.Distance(ParentAgent.transform.position, waterPuddle.transform.position) < waterPuddleRadius) {
+			if (!hasRefilled && waterPuddle != null && Vector3.Distance(ParentAgent.transform.position, waterPuddle.transform.position) < waterPuddleRadius+0.01f) {
 				// If the refill sound source does not exist then set it
 				if(refillSoundSource == null) {
 					refillSoundSource = Managers.Audio.Play(((WaterAgent)ParentAgent).RefillSound, 
