@@ -73,6 +73,16 @@ public class ObjectiveTests : GameTest
     }
 
     [Fact]
+    public void AnObjectiveAloneEnoughWinsOnce()
+    {
+        StartGarden();
+        Find<MoreThanXPlantFullyGrownObjective>("Objectives").isAloneEnoughToWinOrLoseGame = true;
+        foreach (LightPlant plant in All<LightPlant>()) plant.IncreaseEnergy(100);
+        Run("wait 0.1");
+        Assert.Single(All<SpriteText>(), t => t.name == "Win Overlay(Clone)");
+    }
+
+    [Fact]
     public void LosingEveryPlantLosesAndTryAgainRestarts()
     {
         StartGarden();

@@ -64,6 +64,7 @@ public class ObjectivesManager : MonoBehaviour
 			{
 				isActive = false;
 				Managers.Game.OnWinGame();
+				return;
 			}
 			else if(!objective.isFullfilled())
 			{
@@ -77,11 +78,11 @@ public class ObjectivesManager : MonoBehaviour
 		{
 			isActive = false;
 			Managers.Game.OnWinGame();
+			return;
 		}
 
-		// The loop below keeps running after isActive is cleared, so win and loss can both fire in
-		// the same frame.
-		bool haveNotYetFulfilledALosingObjective = true;
+		// An empty losing list never loses.
+		bool haveNotYetFulfilledALosingObjective = losingObjectives.Count > 0;
 		foreach(AObjective objective in losingObjectives)
 		{
 			
@@ -89,6 +90,7 @@ public class ObjectivesManager : MonoBehaviour
 			{
 				isActive = false;
 				Managers.Game.OnLoseGame();
+				return;
 			}
 			else if(!objective.isFullfilled())
 			{
@@ -97,7 +99,7 @@ public class ObjectivesManager : MonoBehaviour
 			
 		}
 		
-		// True only when every losing objective is fulfilled, or the list is empty.
+		// True only when every losing objective is fulfilled.
 		if(haveNotYetFulfilledALosingObjective)
 		{
 			isActive = false;
