@@ -84,6 +84,9 @@ public class SelectionTests : GameTest
         Assert.Null(GameObject.Find("Destroy Agent Button"));
         Run("mouse Light Agent", "wait 0.1");
         Assert.True(Find<LightAgent>("Light Agent").IsThoughtBubbleActivated());
+        // A click on the HUD does not reach the ground.
+        Run("mouse 670 120", "wait 0.1", "press mouse", "wait 0.1", "release mouse", "wait 0.1");
+        Assert.True(water.IsSelected);
         Run("mouse 400 200", "wait 0.1", "press mouse", "wait 0.1", "release mouse", "wait 0.1");
         Assert.False(water.IsSelected);
         Assert.False(water.IsThoughtBubbleActivated());

@@ -4,7 +4,9 @@ using UnityEngine;
 /// The levels, built in code in build order (scenes are not written). Art and sound are blank
 /// placeholders: sprites with named animations and frame counts, clips with a name and a length.
 /// The main camera looks down on the x-z ground at 45 degrees from behind; the HUD camera looks
-/// along +z at the HUD area around (1000, 0, 0), where one unit is 60 screen pixels.
+/// along +z at the HUD area around (1000, 0, 0), where one unit is 60 screen pixels. The HUD's
+/// buttons and training panels are on the HUD layer, which keeps clicks from the world; a panel's
+/// grid, action buttons and icons lie in front of it on the default layer, where the icons look.
 /// </summary>
 public static class Levels
 {
@@ -65,6 +67,7 @@ public static class Levels
     static GameObject Button<T>(string name, GameObject parent, float x, float y) where T : MonoBehaviour
     {
         GameObject g = Make(name, parent, x, y, 0);
+        g.layer = LayerMask.NameToLayer("HUD");
         g.AddComponent<UIButton>();
         g.AddComponent<T>();
         Box(g, 0.8f, 0.8f, 0.2f);
@@ -315,7 +318,9 @@ public static class Levels
         {
             GameEntityManager.AgentType agentType = (GameEntityManager.AgentType)type;
             string agentName = AgentNames[type];
-            GameObject panel = Make(agentName + " Agent Training Panel", panels, 1000, 0, 0);
+            GameObject panel = Make(agentName + " Agent Training Panel", panels, 1004, -2.85f, 1);
+            panel.layer = LayerMask.NameToLayer("HUD");
+            Box(panel, 5, 3.5f, 0.2f);
             panel.AddComponent<UIPanelBase>();
             GameObject visualiserObject = Make(agentName + " Agent Visualiser", panel, 1004.5f, -3, 0);
             visualiserObject.transform.localScale = new Vector3(3, 3, 1);
@@ -332,6 +337,7 @@ public static class Levels
             for (int action = 0; action < ActionNames[type].Length; action++)
             {
                 TrainingActionButton button = Button<TrainingActionButton>(agentName + " Action " + ActionNames[type][action], panel, 1002, -1.5f - action).GetComponent<TrainingActionButton>();
+                button.gameObject.layer = 0;
                 button.agentType = agentType;
                 button.actionType = action;
                 button.actionPointIconPrefab = actionPoint;
@@ -357,6 +363,7 @@ public static class Levels
         toggle.AddComponent<UIStateToggleBtn>().states = new[] { "PLAY", "PAUSE" };
         toggle.AddComponent<PlayPauseToggleBtnMouseOver>();
         Box(toggle, 0.8f, 0.8f, 0.2f);
+        toggle.layer = LayerMask.NameToLayer("HUD");
         Make("Play Pause Toggle Script", toggle, 994, 4.5f, 0).AddComponent<PlayPauseToggleBtn>();
         Button<PauseButton>("Pause Button", null, 995, 4.5f);
         Button<PlayButton>("Play Button", null, 996, 4.5f);
@@ -423,6 +430,7 @@ public static class Levels
         Text(Make("Description", notification, 1000, 3.2f, -2), "");
         GameObject shortcut = Make("collider", notification, 1000, 3.5f, -2);
         Box(shortcut, 4, 1, 0.2f);
+        shortcut.layer = LayerMask.NameToLayer("HUD");
         AchievementBox achievementBox = shortcut.AddComponent<AchievementBox>();
         achievementBox.guideBookPanelManagerReference = bookPanels;
         achievementBox.panelToBringIn = achievementsPanel;

@@ -161,7 +161,7 @@ public class ActionPoint : UIButton3D
 		visualisationGridPosition = Vector3.zero;
 		
 		// Casts up to 100 units; RaycastAll gives hits in no set order.
-		RaycastHit[] hitInfoArray = Physics.RaycastAll(ray, 100f, ~LayerMask.NameToLayer("HUD"));
+		RaycastHit[] hitInfoArray = Physics.RaycastAll(ray, 100f, ~(1 << LayerMask.NameToLayer("HUD")));
 		
 		// Loop through all hits
 		for (int i = 0; i < hitInfoArray.Length; i++) {
@@ -177,7 +177,7 @@ public class ActionPoint : UIButton3D
 	
 	// Used to show grid point freely
 	ActionPoint GetActionPointAtRayThatHasSamePosition (Ray ray, Vector3 positionToTest) {
-		RaycastHit[] hitInfoArray = Physics.RaycastAll(ray, 100f, ~LayerMask.NameToLayer("HUD"));
+		RaycastHit[] hitInfoArray = Physics.RaycastAll(ray, 100f, ~(1 << LayerMask.NameToLayer("HUD")));
 		
 		// Loop through all hits
 		for (int i = 0; i < hitInfoArray.Length; i++) {
@@ -197,7 +197,7 @@ public class ActionPoint : UIButton3D
 	
 	// Checks if the button that created this icon is under the ray
 	bool IsParentButtonAtRay (Ray ray) {
-		RaycastHit[] hitInfoArray = Physics.RaycastAll(ray, 100f, ~LayerMask.NameToLayer("HUD"));
+		RaycastHit[] hitInfoArray = Physics.RaycastAll(ray, 100f, ~(1 << LayerMask.NameToLayer("HUD")));
 		
 		// Loop through all hits
 		for (int i = 0; i < hitInfoArray.Length; i++) {

@@ -391,7 +391,7 @@ public class InterfaceManager : MonoBehaviour {
 	private bool IsHitHUDLayer() {
 		RaycastHit[] allHitHud = Physics.RaycastAll(
 			hudCamera.ScreenPointToRay(Input.mousePosition), 100.0f,
-			~LayerMask.NameToLayer("HUD"));
+			1 << LayerMask.NameToLayer("HUD"));
 		if(allHitHud.Length > 0)
 			return true;
 		return false;
@@ -403,7 +403,7 @@ public class InterfaceManager : MonoBehaviour {
 		// Overlapping with HUD
 		RaycastHit[] allHitHud = Physics.RaycastAll(
 			hudCamera.ScreenPointToRay(Input.mousePosition), 100.0f,
-			~LayerMask.NameToLayer("HUD"));
+			1 << LayerMask.NameToLayer("HUD"));
 		if(allHitHud.Length > 0)
 			return true;
 		
