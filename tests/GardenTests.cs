@@ -137,6 +137,20 @@ public class TrainingTests : GameTest
     }
 
     [Fact]
+    public void CustomBoundsSurviveAReplacedPointAndThePlanePlotsThem()
+    {
+        StartGarden();
+        Grid grid = Find<WaterAgent>("Water Agent").GetTrainingGrid();
+        grid.SetBoundaryValues(10, 20, 10, 20);
+        grid.AddGridPoint(new Grid_Point(12, 15, 0));
+        grid.AddGridPoint(new Grid_Point(18, 15, 1));
+        grid.AddGridPoint(new Grid_Point(18, 15, 1));
+        Find<TrainingGridVisualiser>("Water Agent Visualiser").UpdateVisualisationPlane(GameEntityManager.AgentType.WATER_AGENT);
+        string[] plane = Plane("Water");
+        Assert.NotEqual(plane[0], plane[63]);
+    }
+
+    [Fact]
     public void TwoActionsSplitTheGrid()
     {
         StartGarden();

@@ -110,8 +110,10 @@ public class Grid
 				listOfPoints.Remove(listOfPoints[i]);
 		}
 		Grid_Point[] points = listOfPoints.ToArray();
-		// Clear empties listOfPoints, so the array copy must be taken first.
+		// Clear empties listOfPoints and resets the bounds, so both are taken first.
+		UnityEngine.Vector4 bounds = BoundaryValue;
 		Clear();
+		SetBoundaryValues(bounds.x, bounds.y, bounds.z, bounds.w);
 		AddGridPoint(points);
 		classification = classifier.createClassification() as NearPointClassification;
 	}

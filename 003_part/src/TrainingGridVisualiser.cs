@@ -42,13 +42,18 @@ public class TrainingGridVisualiser : UIButton3D
 			Vector2 agentCurrentValuesOnTrainingGridNormalised;
 			bool isCurrentValuesValid = agentToBePlotted.GetCurrentValuesOnTrainingGridNormalised(out agentCurrentValuesOnTrainingGridNormalised);
 			if (isCurrentValuesValid) {
-				// Values are capped at 1 but not at 0, so a negative value places the marker off
-				// the grid.
+				// Values are kept within 0 to 1, so the marker stays on the grid.
 				if (agentCurrentValuesOnTrainingGridNormalised.x >= 1) {
 					agentCurrentValuesOnTrainingGridNormalised.x = 1;
 				}
 				if (agentCurrentValuesOnTrainingGridNormalised.y >= 1) {
 					agentCurrentValuesOnTrainingGridNormalised.y = 1;
+				}
+				if (agentCurrentValuesOnTrainingGridNormalised.x <= 0) {
+					agentCurrentValuesOnTrainingGridNormalised.x = 0;
+				}
+				if (agentCurrentValuesOnTrainingGridNormalised.y <= 0) {
+					agentCurrentValuesOnTrainingGridNormalised.y = 0;
 				}
 				agentCurrentValuesIndicator.transform.localPosition = agentCurrentValuesOnTrainingGridNormalised;
 				// Moves the marker 6 units toward the camera so it shows in front of the plane.
@@ -87,11 +92,11 @@ public class TrainingGridVisualiser : UIButton3D
 			int xIndexOfPlane = i % textureSizeX;
 			int yIndexOfPlane = i / textureSizeX;
 			
-			// Adds only the span, not smallestXCoord, so the plotted area begins at 0.
-			float xGridPosition = (float) xIndexOfPlane / (float) textureSizeX * (largestXCoord - smallestXCoord);
+			// The plotted area begins at the smallest coordinate on each axis.
+			float xGridPosition = smallestXCoord + (float) xIndexOfPlane / (float) textureSizeX * (largestXCoord - smallestXCoord);
 			// Rows use textureSizeY while the index is split with textureSizeX, so the two sizes
 			// must match.
-			float zGridPosition = (float) yIndexOfPlane / (float) textureSizeY * (largestZCoord - smallestZCoord);
+			float zGridPosition = smallestZCoord + (float) yIndexOfPlane / (float) textureSizeY * (largestZCoord - smallestZCoord);
 			
 			tempGridPoint.Set(xGridPosition, zGridPosition);
 			indexOfIcon = aTrainingGrid.ClassifyPoint(tempGridPoint.Coordinate);
