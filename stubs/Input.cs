@@ -48,8 +48,8 @@ namespace UnityEngine
             RaycastHit best = new RaycastHit { distance = float.PositiveInfinity };
             foreach (Camera c in Camera.allCameras)
             {
-                RaycastHit[] hits = Physics.Cast(c.ScreenPointToRay(mousePosition).origin, c.transform.forward, float.PositiveInfinity, -1, 0);
-                if (hits.Length > 0 && hits[0].distance < best.distance) best = hits[0];
+                foreach (RaycastHit hit in Physics.Cast(c.ScreenPointToRay(mousePosition).origin, c.transform.forward, float.PositiveInfinity, -1, 0))
+                    if (hit.distance < best.distance) best = hit;
             }
             return best.collider == null ? null : best.collider.gameObject;
         }

@@ -1,6 +1,7 @@
 // Stand-in for the engine's (Unity's) physics: no physics engine, only box colliders with world
-// bounds, ray and sphere casts (nearest first, skipping a box the cast starts in), rigidbodies that
-// move by their velocity, and OnCollisionEnter when a moving box starts to overlap another.
+// bounds, ray and sphere casts (hits in no set order, as the engine's, skipping a box the cast
+// starts in; Raycast gives the nearest), rigidbodies that move by their velocity, and
+// OnCollisionEnter when a moving box starts to overlap another.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,7 +62,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
         {
             RaycastHit[] hits = Cast(ray.origin, ray.direction, distance, layerMask, 0);
-            hit = hits.FirstOrDefault();
+            hit = hits.OrderBy(h => h.distance).FirstOrDefault();
             return hits.Length > 0;
         }
         public static RaycastHit[] RaycastAll(Ray ray, float distance) { return Cast(ray.origin, ray.direction, distance, -1, 0); }
@@ -97,7 +98,7 @@ namespace UnityEngine
                     textureCoord = new Vector2(size.x > 0 ? (point.x - b.min.x) / size.x : 0, size.y > 0 ? (point.y - b.min.y) / size.y : 0)
                 });
             }
-            return hits.OrderBy(h => h.distance).ToArray();
+            return hits.ToArray();
         }
 
         static float Get(Vector3 v, int axis) { return axis == 0 ? v.x : axis == 1 ? v.y : v.z; }

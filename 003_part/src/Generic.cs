@@ -115,6 +115,8 @@ public class Generic : MonoBehaviour {
 	{
 		// Hits are limited to 100 units, and the method returns null when nothing is hit.
 		RaycastHit[] listOfHits = Physics.RaycastAll(ray, 100);
+		// RaycastAll gives hits in no set order, so the nearest is put first.
+		System.Array.Sort(listOfHits, (a, b) => a.distance.CompareTo(b.distance));
 		if(listOfHits.Length > 0)
 			return listOfHits[0].transform.gameObject;
 		else

@@ -336,6 +336,8 @@ public class InterfaceManager : MonoBehaviour {
 						(Ray ray, out Vector3 terrainPosition, 
 							out bool isFirstItemInRay) {
 		RaycastHit[] allHitsOnRay = Physics.RaycastAll(ray, 100.0f);
+		// RaycastAll gives hits in no set order, so they are taken nearest first.
+		System.Array.Sort(allHitsOnRay, (a, b) => a.distance.CompareTo(b.distance));
 		// Becomes false as soon as any non-terrain hit is checked before the terrain hit.
 		isFirstItemInRay = true;
 		
