@@ -57,9 +57,8 @@ public class ActionPoint : UIButton3D
 		// Releasing over the button that made the icon discards it.
 		if (isFollowingMouse && IsParentButtonAtRay(Managers.Interface.HudCamera.ScreenPointToRay(Input.mousePosition))) {	// If the parent button is showing at the mouse position
 			Destroy(gameObject);
+			Managers.Audio.Play(destroyIconSound, false);
 		}
-		
-		Managers.Audio.Play(destroyIconSound, false);
 	}
 
 	// Update is called once per frame

@@ -56,6 +56,7 @@ public class AudioManager : MonoBehaviour {
 			audioSource.loop = false;
 			Destroy(audioSource, audioSource.clip.length);
 			iTween.AudioTo(audioSource.gameObject, 0.0f, 1.0f, time);
+			return true;
 		}
 
 		return false;

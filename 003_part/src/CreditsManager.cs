@@ -18,9 +18,8 @@ public class CreditsManager : MonoBehaviour {
 		int randAgentToAnim = Random.Range(0,3);
 		if (randAgentToAnim == 0) {
 			foreach(PackedSprite sprite in waterAgent) {
-				// The upper bound is exclusive, so for water agents both the first two and the
-				// last animation are skipped.
-				sprite.DoAnim(Random.Range(2,sprite.textureAnimations.Length-1));	// Random anims should exclude first 2 anims
+				// The upper bound is exclusive, so every animation after the first two can be picked.
+				sprite.DoAnim(Random.Range(2,sprite.textureAnimations.Length));	// Random anims should exclude first 2 anims
 			}
 		} else if (randAgentToAnim == 1) {
 			planterAgent.DoAnim(Random.Range(1,planterAgent.textureAnimations.Length));

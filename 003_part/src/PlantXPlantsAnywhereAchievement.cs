@@ -17,8 +17,7 @@ public class PlantXPlantsAnywhereAchievement : AAchievement
 			return isFullfilled;	
 		}
 		
-		// The fixed 5 is used here, not numberToFullfill.
-		if(Generic.GetAllObjectsByType<LightPlant>().Length >= 5)
+		if(Generic.GetAllObjectsByType<LightPlant>().Length >= numberToFullfill)
 		{
 			isFullfilled = true;
 		}

@@ -15,8 +15,8 @@ public class PopulationCount : MonoBehaviour
 	// Components
 	SpriteText text;
 	
-	// Counter to determine when to update
-	int numOfAgents;
+	// Counter to determine when to update; it starts at -1 so the first Update writes the text
+	int numOfAgents = -1;
 	
 	/// <summary>
 	/// A missing SpriteText is logged here, and Update will then fail when it sets text.
