@@ -60,14 +60,13 @@ namespace Algorithms
         }
 
         /// <summary>
-        /// The cast throws InvalidCastException for a non-Point; a null obj leads to the
-        /// NullReferenceException caught here.
+        /// A null or non-Point obj leads to the NullReferenceException caught here.
         /// </summary>
         public override bool Equals(Object obj)
         {
             try
             {
-                return this == (Point)obj;
+                return this == (obj as Point);
             }
             catch (NullReferenceException)
             {
@@ -76,11 +75,12 @@ namespace Algorithms
         }
 
         /// <summary>
-        /// The hash is per instance, so points equal within tolerance can hash differently.
+        /// Points equal within the tolerance must hash alike, and the tolerance is not
+        /// transitive, so every point hashes alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return 0;
         }
         /// <returns>The length of the vector</returns>
         public Single norm()
